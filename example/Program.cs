@@ -53,7 +53,7 @@ static class Program {
 		Vector3 boomBtn = GameObject.Find("BoomBtn").transform.position;
 		Console.WriteLine("boombtn {0} {1} {2}", boomBtn.x, boomBtn.y, boomBtn.z);
 		Console.Write("anchors");
-		foreach (string corner in new[] { "LeftBottom", "RightBottom", "LeftTop", "RightTop" }) {
+		foreach (string corner in Scene.corners) {
 			Rect inset = GameObject.Find("Anchor" + corner).GetComponent<GUITexture>().pixelInset;
 			Console.Write(" {0} {1},{2}", corner, inset.x, inset.y);
 		}

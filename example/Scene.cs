@@ -6,6 +6,8 @@ using UnityEngine;
 
 public static class Scene {
 	public static readonly string[] levels = { "_game_Throw", "_title" };
+	// The corners of the anchored textures, one each, in the order of Anchor's flags.
+	public static readonly string[] corners = { "LeftBottom", "RightBottom", "LeftTop", "RightTop" };
 
 	// Loads level 0 at the end of one frame; its scripts start on the next.
 	public static void Start () {
@@ -52,7 +54,6 @@ public static class Scene {
 		play.AddComponent<PlayScript>();
 
 		// One texture anchored to each corner, laid out for 800x480.
-		string[] corners = { "LeftBottom", "RightBottom", "LeftTop", "RightTop" };
 		for (int i = 0; i < 4; i++) {
 			GameObject obj = new GameObject("Anchor" + corners[i]);
 			obj.AddComponent<GUITexture>().pixelInset = new Rect(i % 2 == 0 ? 16 : 720, i < 2 ? 16 : 400, 64, 64);

@@ -307,7 +307,7 @@ public class GameTests {
 	public void AnchoredTexturesKeepTheirCornerMargins () {
 		Scene.Start();
 		Engine.Frame();
-		Rect[] insets = new[] { "LeftBottom", "RightBottom", "LeftTop", "RightTop" }.Select(c => Get<GUITexture>("Anchor" + c).pixelInset).ToArray();
+		Rect[] insets = Scene.corners.Select(c => Get<GUITexture>("Anchor" + c).pixelInset).ToArray();
 		Assert.Equal(new[] { 16f, 16f, 1200f, 16f, 16f, 640f, 1200f, 640f }, insets.SelectMany(r => new[] { r.x, r.y }));
 	}
 
