@@ -95,7 +95,7 @@ public class BGM_FT : MonoBehaviour {
 		if(AudioSource_BGM.isPlaying) {
 			bFadeDone = false;
 			Hashtable	arg = new Hashtable();
-			// Ramps 0.5 to 0 over 1.5 s, starting at 0.5 whatever BGM_Volume is.
+			// Ramps 0.5 to 0 over 1.5 s, scaled by BGM_Volume like Start_BGM.
 			arg.Add("from", 0.5f);
 			arg.Add("to", 0f);
 			arg.Add("time", 1.5f);
@@ -116,7 +116,7 @@ public class BGM_FT : MonoBehaviour {
 				AudioSource_BGM.Stop();
 			}
 		}
-		else AudioSource_BGM.volume = theValue;
+		else AudioSource_BGM.volume = theValue * Global_FT.BGM_Volume;
 	}
 	
 	public void Faid_BGM(){
@@ -153,7 +153,7 @@ public class BGM_FT : MonoBehaviour {
 				AudioSource_BGM.Stop();
 			}
 		}
-		else AudioSource_BGM.volume = theValue;
+		else AudioSource_BGM.volume = theValue * Global_FT.BGM_Volume;
 	}
 	
 	public void FaidAndPlay_BGM(){
@@ -186,7 +186,7 @@ public class BGM_FT : MonoBehaviour {
 				Start_BGM();
 			}
 		}
-		else AudioSource_BGM.volume = theValue;
+		else AudioSource_BGM.volume = theValue * Global_FT.BGM_Volume;
 	}
 	
 	public bool isPlaying_BGM(){

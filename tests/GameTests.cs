@@ -284,6 +284,13 @@ public class GameTests {
 		bgm.Faid_BGM2();
 		Engine.Run(1.5f);
 		Assert.False(Music.isPlaying);
+		Global_FT.BGM_Volume = 0f;
+		bgm.FaidAndPlay_BGM();
+		bgm.Faid_BGM2();
+		Engine.Run(0.5f);
+		float muted = Music.volume;
+		Global_FT.BGM_Volume = 1f;
+		Assert.Equal(0f, muted);
 	}
 
 	[Fact]
