@@ -20,7 +20,7 @@ public class BGM_FT : MonoBehaviour {
 			DestroyImmediate(this.gameObject);
 			return;
 		}
-		AudioSource_BGM=(GameObject.Find("BGM").GetComponent<AudioSource>() as AudioSource);
+		AudioSource_BGM=GameObject.Find("BGM").GetComponent<AudioSource>();
 		
 		// Stop first, because Start_BGM returns early while playing and would keep the old clip.
 		Stop_BGM();
@@ -29,7 +29,7 @@ public class BGM_FT : MonoBehaviour {
 	
 	public void Start_BGM(){
 		// Start_BGM does nothing while a track plays, so changing the clip needs Stop_BGM first.
-		AudioSource_BGM=(GameObject.Find("BGM").GetComponent<AudioSource>() as AudioSource);
+		AudioSource_BGM=GameObject.Find("BGM").GetComponent<AudioSource>();
 		
 		if(AudioSource_BGM.isPlaying) {
 			return;
@@ -61,7 +61,7 @@ public class BGM_FT : MonoBehaviour {
 		}	}
 	
 	public void Start_BossBGM(){
-		AudioSource_BGM=(GameObject.Find("BGM").GetComponent<AudioSource>() as AudioSource);
+		AudioSource_BGM=GameObject.Find("BGM").GetComponent<AudioSource>();
 		
 		if(AudioSource_BGM.isPlaying) {
 			return;
