@@ -82,7 +82,7 @@ public class Board : MonoBehaviour {
 		
 		// Roll 0-99: 5% Wide, 5% Slow, 5% Time, 1% Super. A type already at its limit (2, or 1 for
 		// Super) leaves the board normal.
-		int	r = (int)Random.Range(0,100);
+		int	r = Random.Range(0,100);
 		
 		if (r<5) {
 			if (Global_FT.BoardCount_Wide<2) {

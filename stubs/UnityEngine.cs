@@ -35,6 +35,7 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random random = new System.Random();
 		public static float Range (float min, float max) { return min + (float)random.NextDouble() * (max - min); }
+		public static int Range (int min, int max) { return random.Next(min, max); }
 	}
 
 	public static class Debug {
